@@ -53,6 +53,59 @@ namespace NorleRio.Tools.Tests
         }
 
         [Fact]
+        public void AddTwiceReplacesTheEarlierEntry()
+        {
+            string output = Run(() =>
+            {
+                Assert.Equal(0, RunProgram("-add", "MyApp", "/opt/myapp/myapp"));
+                Assert.Equal(0, RunProgram("-add", "MyApp", "/opt/myapp/myapp"));
+            });
+            Assert.Contains("Success (Total: 1)", output);
+            Assert.Contains("Removing existing 1 matched", output);
+            Assert.DoesNotContain("Total: 2", output);
+        }
+
+        [Fact]
+        public void DelRemovesInAnyLetterCaseThenFindsNoEntry()
+        {
+            string output = Run(() =>
+            {
+                Assert.Equal(0, RunProgram("-add", "MyApp", "/opt/myapp/myapp"));
+                Assert.Equal(0, RunProgram("-add", "Other", "/opt/other/other"));
+                Assert.Equal(0, RunProgram("-del", "/OPT/MyApp/myapp"));
+                Assert.Equal(0, RunProgram("-del", "/opt/myapp/myapp"));
+            });
+            Assert.Contains("Removing 1 matched", output);
+            Assert.Contains("(Total: 1)", output.Substring(output.IndexOf("Removing 1 matched")));
+            Assert.EndsWith("Not found entry for - [/opt/myapp/myapp]" + Environment.NewLine, output);
+        }
+
+        [Fact]
+        public void FirewallFailureReturnsMinusOne()
+        {
+            int result = 0;
+            string output = Run(() =>
+            {
+                Environment.SetEnvironmentVariable("NETFW_STANDIN_FILE", "/nonexistent-folder/store.txt");
+                result = RunProgram("-add", "MyApp", "/opt/myapp/myapp");
+            });
+            Assert.Equal(-1, result);
+            Assert.Contains("Error: ", output);
+        }
+
+        [Fact]
+        public void VistaOrLaterAuthorizeThenDelete()
+        {
+            string output = Run(() =>
+            {
+                Assert.True(AuthorizeApplicationUtility.AuthorizeApplication_VistaOrLater("MyApp", "My application", "/opt/myapp/myapp"));
+                Assert.True(AuthorizeApplicationUtility.DeleteAuthorizedApplication_VistaOrLater("/opt/myapp/myapp"));
+            });
+            Assert.Contains("Success (Total: 1)", output);
+            Assert.Contains("Removing 1 matched firewall rules", output);
+        }
+
+        [Fact]
         public void GetPathNameFromFullPathKeepsTheLastBackslash()
         {
             Assert.Equal(@"C:\Program Files\MyApp\", AuthorizeApplicationUtility.GetPathNameFromFullPath(@"C:\Program Files\MyApp\myapp.exe"));

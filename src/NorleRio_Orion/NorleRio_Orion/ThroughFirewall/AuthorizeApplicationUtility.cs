@@ -218,7 +218,7 @@ namespace NorleRio.Tools
             {
                 // Create firewall policy object
                 Console.WriteLine("\nCreate Firewall Policy object");
-                Type firewallPolicyType = Type.GetTypeFromProgID("HNetCfg.FwPolicy2");
+                Type firewallPolicyType = Type.GetTypeFromProgID("HNetCfg.FwPolicy2") ?? typeof(WindowsFirewall.FwPolicy2);
                 INetFwPolicy2 firewallPolicy = Activator.CreateInstance(firewallPolicyType) as INetFwPolicy2;
 
                 // Check existing rule entries
@@ -245,7 +245,7 @@ namespace NorleRio.Tools
 
                 // Create the rule object for application to be allowed to pass
                 Console.WriteLine(string.Format("\nCreate firewall rule for {0}\n  [{1}]", title, applicationPath));
-                firewallPolicyType = Type.GetTypeFromProgID("HNetCfg.FWRule");
+                firewallPolicyType = Type.GetTypeFromProgID("HNetCfg.FWRule") ?? typeof(WindowsFirewall.FwRule);
                 INetFwRule firewallRule = Activator.CreateInstance(firewallPolicyType) as INetFwRule;
                 firewallRule.Action = NET_FW_ACTION_.NET_FW_ACTION_ALLOW;
                 firewallRule.Description = description;                
@@ -281,7 +281,7 @@ namespace NorleRio.Tools
             {
                 // Create firewall policy object
                 Console.WriteLine("\nCreate Firewall Policy object");
-                Type firewallPolicyType = Type.GetTypeFromProgID("HNetCfg.FwPolicy2");
+                Type firewallPolicyType = Type.GetTypeFromProgID("HNetCfg.FwPolicy2") ?? typeof(WindowsFirewall.FwPolicy2);
                 INetFwPolicy2 firewallPolicy = Activator.CreateInstance(firewallPolicyType) as INetFwPolicy2;
 
                 // Check existing rule entries
