@@ -1,6 +1,7 @@
 // Stand-in for the Windows firewall's COM objects, used where their lookup finds no class (off Windows):
-// the rules API (HNetCfg.FwPolicy2, HNetCfg.FWRule). It filters no traffic: it only keeps the rules
-// in a plain text file, one a line, so that what one run adds the next run sees.
+// the rules API (HNetCfg.FwPolicy2, HNetCfg.FWRule) and the XP API (the firewall manager by CLSID,
+// HNetCfg.FwAuthorizedApplication). It filters no traffic: it only keeps the rules and authorized
+// applications in a plain text file, one a line, so that what one run adds the next run sees.
 // The file is the one NETFW_STANDIN_FILE names, or else netfw-standin.txt in the system temp folder.
 using System;
 using System.Collections;
@@ -11,7 +12,7 @@ using NetFwTypeLib;
 
 namespace WindowsFirewall
 {
-    // The store file: each line is a kind ("rule") and its fields, separated by tabs
+    // The store file: each line is a kind ("rule" or "app") and its fields, separated by tabs
     static class Store
     {
         static string FilePath
@@ -88,5 +89,63 @@ namespace WindowsFirewall
         public string InterfaceTypes { get; set; }
         public bool Enabled { get; set; }
         public NET_FW_ACTION_ Action { get; set; }
+    }
+
+    // The firewall manager {304CE942-6E39-40D8-943A-B913C40C9CD4}: its authorized applications are read from the store when it is created
+    public class FwMgr : INetFwMgr
+    {
+        public INetFwPolicy LocalPolicy { get; } = new FwPolicy();
+    }
+
+    public class FwPolicy : INetFwPolicy
+    {
+        public INetFwProfile CurrentProfile { get; } = new FwProfile();
+    }
+
+    public class FwProfile : INetFwProfile
+    {
+        public INetFwAuthorizedApplications AuthorizedApplications { get; } = new FwAuthorizedApplications();
+    }
+
+    public class FwAuthorizedApplications : INetFwAuthorizedApplications
+    {
+        readonly List<INetFwAuthorizedApplication> applications = Store.Read("app").Select(fields => (INetFwAuthorizedApplication)new FwAuthorizedApplication
+        {
+            Name = fields[1], ProcessImageFileName = fields[2], IpVersion = (NET_FW_IP_VERSION_)int.Parse(fields[3]),
+            Scope = (NET_FW_SCOPE_)int.Parse(fields[4]), Enabled = bool.Parse(fields[5])
+        }).ToList();
+
+        public int Count => applications.Count;
+
+        public void Add(INetFwAuthorizedApplication app)
+        {
+            applications.Add(app);
+            Save();
+        }
+
+        // Windows paths: the image file name is matched in any letter case
+        public void Remove(string imageFileName)
+        {
+            applications.RemoveAll(app => app.ProcessImageFileName.Equals(imageFileName, StringComparison.OrdinalIgnoreCase));
+            Save();
+        }
+
+        public IEnumerator GetEnumerator() => applications.GetEnumerator();
+
+        void Save()
+        {
+            Store.Write("app", applications.Select(app => new[] { app.Name, app.ProcessImageFileName, ((int)app.IpVersion).ToString(),
+                ((int)app.Scope).ToString(), app.Enabled.ToString() }));
+        }
+    }
+
+    // HNetCfg.FwAuthorizedApplication
+    public class FwAuthorizedApplication : INetFwAuthorizedApplication
+    {
+        public string Name { get; set; }
+        public string ProcessImageFileName { get; set; }
+        public NET_FW_IP_VERSION_ IpVersion { get; set; }
+        public NET_FW_SCOPE_ Scope { get; set; }
+        public bool Enabled { get; set; }
     }
 }

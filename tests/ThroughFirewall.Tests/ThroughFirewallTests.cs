@@ -38,6 +38,12 @@ namespace NorleRio.Tools.Tests
             return (int)typeof(AuthorizeApplicationUtility).Assembly.EntryPoint.Invoke(null, new object[] { args });
         }
 
+        // The methods whose signatures use the embedded NetFwTypeLib enums are reached by reflection
+        static bool Call(string method, params object[] args)
+        {
+            return (bool)typeof(AuthorizeApplicationUtility).GetMethod(method).Invoke(null, args);
+        }
+
         [Theory]
         [InlineData()]
         [InlineData("-list")]
@@ -103,6 +109,24 @@ namespace NorleRio.Tools.Tests
             });
             Assert.Contains("Success (Total: 1)", output);
             Assert.Contains("Removing 1 matched firewall rules", output);
+        }
+
+        [Fact]
+        public void XpAuthorizeTwiceThenDeleteTwice()
+        {
+            string output = Run(() =>
+            {
+                // 0: NET_FW_SCOPE_ALL, 2: NET_FW_IP_VERSION_ANY
+                Assert.True(Call("AuthorizeApplication_XP", "MyApp", "/opt/myapp/myapp", 0, 2));
+                Assert.True(Call("AuthorizeApplication_XP", "MyApp", "/opt/myapp/myapp", 0, 2));
+                Assert.True(Call("DeleteAuthorizedApplication_XP", "/opt/myapp/myapp"));
+                Assert.True(Call("DeleteAuthorizedApplication_XP", "/opt/myapp/myapp"));
+            });
+            Assert.Contains("Removing existing 1 matched firewall exception", output);
+            Assert.Contains("Success (Total: 1)", output);
+            Assert.DoesNotContain("Total: 2", output);
+            Assert.Contains("Removing 1 matched firewall exception", output);
+            Assert.EndsWith("Not found entry for - [/opt/myapp/myapp]" + Environment.NewLine, output);
         }
 
         [Fact]

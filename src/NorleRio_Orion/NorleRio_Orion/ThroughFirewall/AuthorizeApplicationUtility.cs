@@ -99,7 +99,7 @@ namespace NorleRio.Tools
                 // Create the FwMgr object.
                 Console.WriteLine("\nCreate Firewall Manager");
                 String firewallManagerClsId = "{304CE942-6E39-40D8-943A-B913C40C9CD4}";
-                Type typeForFwMgr = Type.GetTypeFromCLSID(new Guid(firewallManagerClsId));
+                Type typeForFwMgr = Type.GetTypeFromCLSID(new Guid(firewallManagerClsId)) ?? typeof(WindowsFirewall.FwMgr);
                 INetFwMgr fwMgr = Activator.CreateInstance(typeForFwMgr) as INetFwMgr;
 
                 // Check for existing application entries
@@ -128,7 +128,7 @@ namespace NorleRio.Tools
                 // Create the object for application to be allowed to pass as exception.
                 Console.WriteLine(string.Format("\nCreate firewall exception for {0}\n  [{1}]", title, applicationPath));
                 String programId = "HNetCfg.FwAuthorizedApplication";
-                Type typeForAppPassException = Type.GetTypeFromProgID(programId);
+                Type typeForAppPassException = Type.GetTypeFromProgID(programId) ?? typeof(WindowsFirewall.FwAuthorizedApplication);
                 INetFwAuthorizedApplication appToAllow = Activator.CreateInstance(typeForAppPassException) as INetFwAuthorizedApplication;
                 appToAllow.Name = title;
                 appToAllow.ProcessImageFileName = applicationPath;
@@ -164,7 +164,7 @@ namespace NorleRio.Tools
                 // Create the FwMgr object.
                 Console.WriteLine("\nCreate Firewall Manager");
                 String firewallManagerClsId = "{304CE942-6E39-40D8-943A-B913C40C9CD4}";
-                Type typeForFwMgr = Type.GetTypeFromCLSID(new Guid(firewallManagerClsId));
+                Type typeForFwMgr = Type.GetTypeFromCLSID(new Guid(firewallManagerClsId)) ?? typeof(WindowsFirewall.FwMgr);
                 INetFwMgr fwMgr = Activator.CreateInstance(typeForFwMgr) as INetFwMgr;
 
                 // Check for existing application entries
