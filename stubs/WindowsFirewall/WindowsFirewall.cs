@@ -3,6 +3,8 @@
 // HNetCfg.FwAuthorizedApplication). It filters no traffic: it only keeps the rules and authorized
 // applications in a plain text file, one a line, so that what one run adds the next run sees.
 // The file is the one NETFW_STANDIN_FILE names, or else netfw-standin.txt in the system temp folder.
+// The _VtblGap methods match the interfaces' placeholders for the real objects' slots that the program
+// doesn't call; they have nothing to do.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -47,6 +49,7 @@ namespace WindowsFirewall
     public class FwPolicy2 : INetFwPolicy2
     {
         public INetFwRules Rules { get; } = new FwRules();
+        public void _VtblGap1_11() { }
     }
 
     public class FwRules : INetFwRules
@@ -58,6 +61,7 @@ namespace WindowsFirewall
         }).ToList();
 
         public int Count => rules.Count;
+        public void _VtblGap1_1() { }
 
         public void Add(INetFwRule rule)
         {
@@ -87,8 +91,10 @@ namespace WindowsFirewall
         public string Description { get; set; }
         public string ApplicationName { get; set; }
         public string InterfaceTypes { get; set; }
+        public void _VtblGap1_18() { }
         public bool Enabled { get; set; }
         public NET_FW_ACTION_ Action { get; set; }
+        public void _VtblGap2_6() { }
     }
 
     // The firewall manager {304CE942-6E39-40D8-943A-B913C40C9CD4}: its authorized applications are read from the store when it is created
@@ -105,6 +111,7 @@ namespace WindowsFirewall
     public class FwProfile : INetFwProfile
     {
         public INetFwAuthorizedApplications AuthorizedApplications { get; } = new FwAuthorizedApplications();
+        public void _VtblGap1_13() { }
     }
 
     public class FwAuthorizedApplications : INetFwAuthorizedApplications
@@ -116,6 +123,7 @@ namespace WindowsFirewall
         }).ToList();
 
         public int Count => applications.Count;
+        public void _VtblGap1_1() { }
 
         public void Add(INetFwAuthorizedApplication app)
         {
@@ -146,6 +154,7 @@ namespace WindowsFirewall
         public string ProcessImageFileName { get; set; }
         public NET_FW_IP_VERSION_ IpVersion { get; set; }
         public NET_FW_SCOPE_ Scope { get; set; }
+        public void _VtblGap1_2() { }
         public bool Enabled { get; set; }
     }
 }

@@ -34,54 +34,56 @@ namespace NetFwTypeLib
 		[DispId(1)]
 		string Name
 		{
-			[param: In, MarshalAs(UnmanagedType.BStr)]
-			[DispId(1)]
-			set;
 			[return: MarshalAs(UnmanagedType.BStr)]
 			[DispId(1)]
 			get;
+			[param: In, MarshalAs(UnmanagedType.BStr)]
+			[DispId(1)]
+			set;
 		}
 		[DispId(2)]
 		string ProcessImageFileName
 		{
-			[param: In, MarshalAs(UnmanagedType.BStr)]
-			[DispId(2)]
-			set;
 			[return: MarshalAs(UnmanagedType.BStr)]
 			[DispId(2)]
 			get;
+			[param: In, MarshalAs(UnmanagedType.BStr)]
+			[DispId(2)]
+			set;
 		}
 		[DispId(3)]
 		NET_FW_IP_VERSION_ IpVersion
 		{
+			[DispId(3)]
+			get;
 			[param: In]
 			[DispId(3)]
 			set;
-			[DispId(3)]
-			get;
 		}
 		[DispId(4)]
 		NET_FW_SCOPE_ Scope
 		{
+			[DispId(4)]
+			get;
 			[param: In]
 			[DispId(4)]
 			set;
-			[DispId(4)]
-			get;
 		}
+		void _VtblGap1_2();
 		[DispId(6)]
 		bool Enabled
 		{
+			[DispId(6)]
+			get;
 			[param: In]
 			[DispId(6)]
 			set;
-			[DispId(6)]
-			get;
 		}
 	}
 	[TypeIdentifier, ComImport, Guid("98325047-C671-4174-8D81-DEFCD3F03186")]
 	public interface INetFwPolicy2
 	{
+		void _VtblGap1_11();
 		[DispId(7)]
 		INetFwRules Rules
 		{
@@ -93,6 +95,7 @@ namespace NetFwTypeLib
 	[TypeIdentifier, ComImport, Guid("174A0DDA-E9F9-449D-993B-21AB667CA456")]
 	public interface INetFwProfile
 	{
+		void _VtblGap1_13();
 		[DispId(10)]
 		INetFwAuthorizedApplications AuthorizedApplications
 		{
@@ -136,6 +139,7 @@ namespace NetFwTypeLib
 		void Add([In, MarshalAs(UnmanagedType.Interface)] INetFwAuthorizedApplication app);
 		[DispId(3)]
 		void Remove([In, MarshalAs(UnmanagedType.BStr)] string imageFileName);
+		void _VtblGap1_1();
 		[DispId(-4)]
 		[return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
 		new IEnumerator GetEnumerator();
@@ -153,6 +157,7 @@ namespace NetFwTypeLib
 		void Add([In, MarshalAs(UnmanagedType.Interface)] INetFwRule rule);
 		[DispId(3)]
 		void Remove([In, MarshalAs(UnmanagedType.BStr)] string Name);
+		void _VtblGap1_1();
 		[DispId(-4)]
 		[return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
 		new IEnumerator GetEnumerator();
@@ -163,60 +168,62 @@ namespace NetFwTypeLib
 		[DispId(1)]
 		string Name
 		{
-			[param: In, MarshalAs(UnmanagedType.BStr)]
-			[DispId(1)]
-			set;
 			[return: MarshalAs(UnmanagedType.BStr)]
 			[DispId(1)]
 			get;
+			[param: In, MarshalAs(UnmanagedType.BStr)]
+			[DispId(1)]
+			set;
 		}
 		[DispId(2)]
 		string Description
 		{
-			[param: In, MarshalAs(UnmanagedType.BStr)]
-			[DispId(2)]
-			set;
 			[return: MarshalAs(UnmanagedType.BStr)]
 			[DispId(2)]
 			get;
+			[param: In, MarshalAs(UnmanagedType.BStr)]
+			[DispId(2)]
+			set;
 		}
 		[DispId(3)]
 		string ApplicationName
 		{
-			[param: In, MarshalAs(UnmanagedType.BStr)]
-			[DispId(3)]
-			set;
 			[return: MarshalAs(UnmanagedType.BStr)]
 			[DispId(3)]
 			get;
+			[param: In, MarshalAs(UnmanagedType.BStr)]
+			[DispId(3)]
+			set;
 		}
+		void _VtblGap1_18();
 		[DispId(13)]
 		string InterfaceTypes
 		{
-			[param: In, MarshalAs(UnmanagedType.BStr)]
-			[DispId(13)]
-			set;
 			[return: MarshalAs(UnmanagedType.BStr)]
 			[DispId(13)]
 			get;
+			[param: In, MarshalAs(UnmanagedType.BStr)]
+			[DispId(13)]
+			set;
 		}
 		[DispId(14)]
 		bool Enabled
 		{
+			[DispId(14)]
+			get;
 			[param: In]
 			[DispId(14)]
 			set;
-			[DispId(14)]
-			get;
 		}
+		void _VtblGap2_6();
 		[DispId(18)]
 		NET_FW_ACTION_ Action
 		{
+			[DispId(18)]
+			get;
 			[param: In]
 			[DispId(18)]
 			set;
-			[DispId(18)]
-			get;
 		}
 	}
 }
