@@ -245,8 +245,8 @@ namespace NorleRio.Tools
 
                 // Create the rule object for application to be allowed to pass
                 Console.WriteLine(string.Format("\nCreate firewall rule for {0}\n  [{1}]", title, applicationPath));
-                firewallPolicyType = Type.GetTypeFromProgID("HNetCfg.FWRule") ?? typeof(WindowsFirewall.FwRule);
-                INetFwRule firewallRule = Activator.CreateInstance(firewallPolicyType) as INetFwRule;
+                Type firewallRuleType = Type.GetTypeFromProgID("HNetCfg.FWRule") ?? typeof(WindowsFirewall.FwRule);
+                INetFwRule firewallRule = Activator.CreateInstance(firewallRuleType) as INetFwRule;
                 firewallRule.Action = NET_FW_ACTION_.NET_FW_ACTION_ALLOW;
                 firewallRule.Description = description;                
                 firewallRule.ApplicationName = applicationPath;
